@@ -36,7 +36,7 @@ public class LogicScript : MonoBehaviour
         mousepos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         if (go1 && go2)
         {
-            LineScript line = GameObject.FindGameObjectWithTag("Selecter").transform.GetChild(0).GetComponent<LineScript>();
+            LineScript line = Line();
             Vector3Int s = board.Step(line.angle, line.length);
             if (s != new Vector3Int(0, 0) && board.Free(board.Cell(picked1) + s, picked1, picked2) && board.Free(board.Cell(picked2) + s, picked1, picked2))
             {
@@ -64,6 +64,10 @@ public class LogicScript : MonoBehaviour
         changingturn = false;
         turn = !turn;
         Reactivate(!turn);
+    }
+    LineScript Line()
+    {
+        return GameObject.FindGameObjectWithTag("Selecter").transform.GetChild(0).GetComponent<LineScript>();
     }
     ButtonScript Piece(int tag)
     {
@@ -104,7 +108,7 @@ public class LogicScript : MonoBehaviour
     }
     public void CreatePivotDoub(Transform[] pieces)
     {
-        LineScript line = GameObject.FindGameObjectWithTag("Selecter").transform.GetChild(0).GetComponent<LineScript>();
+        LineScript line = Line();
         pivot2 = CreatePivot(pieces[1].position);
         line.two = true;
         line.clone = pivot2.transform.GetChild(0).gameObject;

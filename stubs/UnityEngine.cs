@@ -85,7 +85,7 @@ namespace UnityEngine
         public Transform transform;
         public List<Component> comps = new List<Component>();
         public bool activeSelf = true, prefab, keep;
-        public GameObject(string n = "", Transform parent = null)
+        public GameObject(string n, Transform parent = null)
         {
             name = n;
             all.Add(this);
