@@ -139,9 +139,11 @@ public static class Program
         string[] w = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return;
         int frames = 10;
-        if (w[0] is "press" or "drag" or "move")
+        bool pointer = w[0] is "press" or "drag" or "release" or "move";
+        if (pointer && w[0] != "release")
             Input.mousePosition = new Vector3(float.Parse(w[1]), float.Parse(w[2]));
-        Input.down = w[0] is "press" or "drag" || w[0] is not ("release" or "move") && Input.down;
+        if (pointer)
+            Input.down = w[0] is "press" or "drag";
         GameObject g = w.Length > 1 ? Named(string.Join(" ", w[1..(w[0] == "slide" ? ^1 : ^0)])) : null;
         if (w[0] == "wait")
             frames = (int)Math.Round(float.Parse(w[1]) * 60);
@@ -156,7 +158,7 @@ public static class Program
             Console.WriteLine($"{g.name} at {g.transform.position.x:0.##} {g.transform.position.y:0.##} {(g.Live ? "active" : "inactive")}");
         else if (w[0] == "board")
             ShowBoard();
-        else if (w[0] is not ("press" or "drag" or "release" or "move"))
+        else if (!pointer)
             Console.WriteLine("cannot: " + command);
         Frames(w[0] is "show" or "board" ? 0 : frames);
     }
