@@ -25,9 +25,9 @@ public class SpawnerScript : MonoBehaviour
         // centred in its cell.
         this.transform.position = grid.CellToLocal(new Vector3Int(-2, 4)) + new Vector3(x/2, -x/2) + new Vector3(0.01f, 0.01f, 0);
 
-        var test = 0;
+        var pass = 0;
         // Pass 0 spawns eight black pieces, pass 1 eight white ones, each as two rows of four.
-        while (test != 2)
+        while (pass != 2)
         {
             for (int i = 0; i < 2; i++)
             {
@@ -35,12 +35,12 @@ public class SpawnerScript : MonoBehaviour
                 {
                     GameObject game = Instantiate(pieceGM, this.transform.position, this.transform.rotation);
 
-                    if (test == 1)
+                    if (pass == 1)
                     {
-                        ButtonScript check = game.GetComponent<ButtonScript>();
+                        ButtonScript button = game.GetComponent<ButtonScript>();
                         game.GetComponent<SpriteRenderer>().sprite = White;
-                        check.target.color = new Color32(116, 12, 58, 255);
-                        check.current = 1;
+                        button.target.color = new Color32(116, 12, 58, 255);
+                        button.current = 1;
                         game.name = "Piece W (Clone)";
                     }
                     else
@@ -52,7 +52,7 @@ public class SpawnerScript : MonoBehaviour
                     StartCoroutine(fall(game, true));
                     StartCoroutine(fall(game.transform.GetChild(0).gameObject, false));
                     // Tags run 1 to 16: pass 1, row 1, column 2 gives 8+4+1+1 = 14.
-                    game.tag = ((test * 8) + (i * 4) + v + 1).ToString();
+                    game.tag = ((pass * 8) + (i * 4) + v + 1).ToString();
                     this.transform.position += new Vector3(x, 0, 0);
                 }
                 // Back four cells to the row start and down one row.
@@ -60,21 +60,21 @@ public class SpawnerScript : MonoBehaviour
             }
             // Skip four rows between the black and white blocks.
             this.transform.position += new Vector3(0, x * -4, 0);
-            test += 1;
+            pass += 1;
         }
     }
     /// <summary>
-    /// Fades the sprite in from zero alpha over ten 0.05 s steps; when tf is true it also shrinks
+    /// Fades the sprite in from zero alpha over ten 0.05 s steps; when shrink is true it also shrinks
     /// the scale by 0.2 in total.
     /// </summary>
-    private IEnumerator fall(GameObject pieceGO, bool tf)
+    private IEnumerator fall(GameObject pieceGO, bool shrink)
     {
         var im = pieceGO.GetComponent<SpriteRenderer>();
         // Alpha drops to zero first so the ten 0.1 steps bring it back to full.
         im.color -= new Color(0, 0, 0, 1);
         for (int i = 1; i < 11; i++)
         {
-            if (tf)
+            if (shrink)
             {
                 pieceGO.transform.localScale -= new Vector3(0.02f, 0.02f, 0);
             }
