@@ -6,4 +6,4 @@ using UnityEngine.UI;
 /// </summary>
 public class BackTurn : MonoBehaviour
 {    [SerializeField] Button button;   [SerializeField] LogicScript logic;    void Update()
-    {        if(logic.MovedNull() || logic.changingturn){            button.interactable = false;        }else{            button.interactable = true;        }    }    public void Back(){       logic.Redo();    }}
+    {        if(logic.MovedNull() || logic.changingturn){            button.interactable = false;        }else{            button.interactable = true;        }    }    public void Back(){       logic.Undo();    }}

@@ -138,14 +138,14 @@ public class LogicScript : MonoBehaviour
     {
         return PlayerPrefs.GetString("Moves", "n") == "n";
     }
-    public void Redo()
+    public void Undo()
     {
         Play(moves[--done], -1);
         turn = !turn;
         Cancel();
         Save();
     }
-    public void AntiRedo()
+    public void Redo()
     {
         Play(moves[done++], 1);
         turn = !turn;
